@@ -7,6 +7,7 @@ using System.Collections.Generic;
 namespace Interpreter
 {
     [Serializable]
+    [CompilationMapping(SourceConstructFlags.SumType)]
     public sealed class Identifier : IEquatable<Identifier>, IStructuralEquatable, IComparable<Identifier>, IComparable, IStructuralComparable
     {
         /// <summary>
@@ -15,6 +16,7 @@ namespace Interpreter
         /// </summary>
         internal readonly String item;
 
+        [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
         public static Identifier NewIdentifier(String item)
         {
             return new Identifier(item);
@@ -25,6 +27,7 @@ namespace Interpreter
             this.item = item;
         }
 
+        [CompilationMapping(SourceConstructFlags.Field, 0, 0)]
         public String Item
         {
             get { return item; }
@@ -118,6 +121,7 @@ namespace Interpreter
     }
 
     [Serializable]
+    [CompilationMapping(SourceConstructFlags.SumType)]
     public abstract class State : IEquatable<State>, IStructuralEquatable, IComparable<State>, IComparable, IStructuralComparable
     {
         /// <summary>
@@ -137,6 +141,7 @@ namespace Interpreter
 
         public static State Zero
         {
+            [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
             get { return zeroInstance; }
         }
 
@@ -147,6 +152,7 @@ namespace Interpreter
 
         public static State One
         {
+            [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
             get { return oneInstance; }
         }
 
@@ -155,6 +161,7 @@ namespace Interpreter
             get { return this is OneCase; }
         }
 
+        [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
         public static State NewStateExp(Interpreter.Identifier item)
         {
             return new StateExp(item);
@@ -317,6 +324,7 @@ namespace Interpreter
                 this.item = item;
             }
 
+            [CompilationMapping(SourceConstructFlags.Field, 2, 0)]
             public Identifier Item
             {
                 get { return item; }
@@ -325,10 +333,12 @@ namespace Interpreter
     }
 
     [Serializable]
+    [CompilationMapping(SourceConstructFlags.SumType)]
     public sealed class ParallelStates : IEquatable<ParallelStates>, IStructuralEquatable, IComparable<ParallelStates>, IComparable, IStructuralComparable
     {
         internal readonly FSharpList<Interpreter.State> item;
 
+        [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
         public static ParallelStates NewParallelStates(FSharpList<Interpreter.State> item)
         {
             return new ParallelStates(item);
@@ -339,6 +349,7 @@ namespace Interpreter
             this.item = item;
         }
 
+        [CompilationMapping(SourceConstructFlags.Field, 0, 0)]
         public FSharpList<Interpreter.State> Item
         {
             get { return item; }

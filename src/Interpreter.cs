@@ -47,6 +47,20 @@ namespace Interpreter
       }
     }
 
+    /// <summary>
+    /// The gates of a ParallelGates case, for FSharp.Core's formatter: it looks for the case's
+    /// field on a nested class named like the case, which C# can't declare, and then on this type.
+    /// </summary>
+    [CompilationMapping(SourceConstructFlags.Field, 0, 0)]
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal FSharpList<Identifier> ParallelGatesItem
+    {
+      get
+      {
+        return ((_ParallelGates)this).item;
+      }
+    }
+
     [DebuggerNonUserCode]
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public static ParallelGates Log
