@@ -10,8 +10,8 @@ QuantumProgram first = Build("H");
 QuantumProgram second = Build("H");
 QuantumProgram other = Build("Z");
 
-Definition let = first.Item.Head;
-Console.WriteLine($"qubit {((Definition.Let)let).Item1.Item} starts in {((Definition.Let)let).Item2.Item.Length} states");
+var let = (Definition.Let)first.Item.Head;
+Console.WriteLine($"qubit {let.Item1.Item} starts in {let.Item2.Item.Length} states");
 Console.WriteLine(first);
 Console.WriteLine($"built alike: equal {first.Equals(second)}, same hash {first.GetHashCode() == second.GetHashCode()}");
 Console.WriteLine($"another gate: equal {first.Equals(other)}");

@@ -15,10 +15,8 @@ public class SyntaxTreeTests
     static SequentialGates Gates(params string[] gates) =>
         SequentialGates.NewSequentialGates(List(ParallelGates.NewParallelGates(List(Array.ConvertAll(gates, Id))), ParallelGates.Log));
 
-    static ParallelStates States(params State[] states) => ParallelStates.NewParallelStates(List(states));
-
     static Definition Let(string qubit, State first, SequentialGates gates) =>
-        Definition.NewLet(Id(qubit), States(first, State.One, State.NewStateExp(Id("p"))),
+        Definition.NewLet(Id(qubit), ParallelStates.NewParallelStates(List(first, State.One, State.NewStateExp(Id("p")))),
             gates == null ? FSharpOption<SequentialGates>.None : FSharpOption<SequentialGates>.Some(gates));
 
     static Interpreter.Program Tree(State first, string gate) =>
@@ -27,14 +25,15 @@ public class SyntaxTreeTests
     [Fact]
     public void BuildsATreeAndReadsItBack()
     {
-        var let = (Definition.Let)Tree(State.Zero, "H").Item.Head;
+        var tree = Tree(State.Zero, "H");
+        var let = (Definition.Let)tree.Item.Head;
         Assert.Equal("q", let.Item1.Item);
         Assert.Equal(new[] { 0, 1, 2 }, Array.ConvertAll(ListModule.ToArray(let.Item2.Item), s => s.Tag));
         Assert.Equal("p", ((State.StateExp)let.Item2.Item[2]).Item.Item);
         var steps = let.Item3.Value.Item;
         Assert.Equal("X", ((ParallelGates._ParallelGates)steps.Head).Item[1].Item);
         Assert.True(steps[1].IsLog);
-        var funq = (Definition.Funq)Tree(State.Zero, "H").Item[1];
+        var funq = (Definition.Funq)tree.Item[1];
         Assert.Equal(1, funq.Tag);
         Assert.Equal("f", funq.Item1.Item);
     }
@@ -62,7 +61,6 @@ public class SyntaxTreeTests
         var tree = Tree(State.Zero, "H");
         var keys = new Dictionary<Interpreter.Program, string> { [tree] = "first" };
         Assert.Equal("first", keys[Tree(State.Zero, "H")]);
-        Assert.Equal(tree.GetHashCode(), Tree(State.Zero, "H").GetHashCode());
         Assert.NotEqual(tree, Tree(State.One, "H"));
         Assert.NotEqual(tree, Tree(State.Zero, "Z"));
         Assert.False(tree.Equals((object)Tree(State.Zero, "Z"), StructuralComparisons.StructuralEqualityComparer));
