@@ -192,23 +192,20 @@ namespace Interpreter
       {
         if (obj != null)
         {
-          int num = this is _Log ? 1 : 0;
-          int num2 = obj is _Log ? 1 : 0;
-          if (num == num2)
+          int thisTag = this is _Log ? 1 : 0;
+          int otherTag = obj is _Log ? 1 : 0;
+          if (thisTag == otherTag)
           {
             if (this is _ParallelGates)
             {
-              _ParallelGates _this = (_ParallelGates)this;
-              _ParallelGates q2 = (_ParallelGates)(object)obj;
-              IComparer genericComparer = LanguagePrimitives.GenericComparer;
-              FSharpList<Identifier> item = _this.item;
-              FSharpList<Identifier> item2 = q2.item;
-              return item.CompareTo(item2, genericComparer);
+              _ParallelGates thisGates = (_ParallelGates)this;
+              _ParallelGates otherGates = (_ParallelGates)obj;
+              return thisGates.item.CompareTo(otherGates.item, LanguagePrimitives.GenericComparer);
             }
             return 0;
           }
           // The result is -1 or 1 here, because both tags are 0 or 1.
-          return num - num2;
+          return thisTag - otherTag;
         }
         return 1;
       }
@@ -239,21 +236,19 @@ namespace Interpreter
       {
         if (parallelGates != null)
         {
-          int num = this is _Log ? 1 : 0;
-          int num2 = parallelGates is _Log ? 1 : 0;
-          if (num == num2)
+          int thisTag = this is _Log ? 1 : 0;
+          int otherTag = parallelGates is _Log ? 1 : 0;
+          if (thisTag == otherTag)
           {
             if (this is _ParallelGates)
             {
-              _ParallelGates q = (_ParallelGates)this;
-              _ParallelGates q2 = (_ParallelGates)(object)parallelGates;
-              FSharpList<Identifier> item = q.item;
-              FSharpList<Identifier> item2 = q2.item;
-              return item.CompareTo(item2, comp);
+              _ParallelGates thisGates = (_ParallelGates)this;
+              _ParallelGates otherGates = (_ParallelGates)parallelGates;
+              return thisGates.item.CompareTo(otherGates.item, comp);
             }
             return 0;
           }
-          return num - num2;
+          return thisTag - otherTag;
         }
         return 1;
       }
@@ -270,12 +265,8 @@ namespace Interpreter
       {
         if (this is _ParallelGates)
         {
-          _ParallelGates q = (_ParallelGates)this;
-          int num2 = 0;
-          // With num2 at 0 the shift terms vanish, so the hash is the list hash plus -1640531527.
-          // For example, a list hash of 5 gives -1640531522.
-          num2 = -1640531527 + (q.item.GetHashCode(comp) + ((num2 << 6) + (num2 >> 2)));
-          return num2;
+          // The hash is the list hash plus -1640531527.
+          return -1640531527 + ((_ParallelGates)this).item.GetHashCode(comp);
         }
         // Every Log value hashes to 1, which keeps it consistent with all Log values being equal.
         return this is _Log ? 1 : 0;
@@ -298,17 +289,15 @@ namespace Interpreter
         ParallelGates parallelGates = obj as ParallelGates;
         if (parallelGates != null)
         {
-          int num = this is _Log ? 1 : 0;
-          int num2 = parallelGates is _Log ? 1 : 0;
-          if (num == num2)
+          int thisTag = this is _Log ? 1 : 0;
+          int otherTag = parallelGates is _Log ? 1 : 0;
+          if (thisTag == otherTag)
           {
             if (this is _ParallelGates)
             {
-              _ParallelGates q = (_ParallelGates)this;
-              _ParallelGates q2 = (_ParallelGates)(object)parallelGates;
-              FSharpList<Identifier> item = q.item;
-              FSharpList<Identifier> item2 = q2.item;
-              return item.Equals(item2, comp);
+              _ParallelGates thisGates = (_ParallelGates)this;
+              _ParallelGates otherGates = (_ParallelGates)parallelGates;
+              return thisGates.item.Equals(otherGates.item, comp);
             }
             return true;
           }
@@ -325,17 +314,17 @@ namespace Interpreter
       {
         if (obj != null)
         {
-          int num = this is _Log ? 1 : 0;
-          int num2 = obj is _Log ? 1 : 0;
-          if (num == num2)
+          int thisTag = this is _Log ? 1 : 0;
+          int otherTag = obj is _Log ? 1 : 0;
+          if (thisTag == otherTag)
           {
             if (this is _ParallelGates)
             {
-              _ParallelGates q = (_ParallelGates)this;
-              _ParallelGates q2 = (_ParallelGates)(object)obj;
+              _ParallelGates thisGates = (_ParallelGates)this;
+              _ParallelGates otherGates = (_ParallelGates)obj;
               // The lists are equal only when they have the same length and pairwise equal
               // elements.
-              return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(q.item, q2.item);
+              return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(thisGates.item, otherGates.item);
             }
             return true;
           }
@@ -430,12 +419,7 @@ namespace Interpreter
       {
         if (obj != null)
         {
-          SequentialGates _this = this;
-          SequentialGates sequentialGates = obj;
-          IComparer genericComparer = LanguagePrimitives.GenericComparer;
-          FSharpList<ParallelGates> item = _this.item;
-          FSharpList<ParallelGates> item2 = sequentialGates.item;
-          return item.CompareTo(item2, genericComparer);
+          return item.CompareTo(obj.item, LanguagePrimitives.GenericComparer);
         }
         return 1;
       }
@@ -459,11 +443,7 @@ namespace Interpreter
       {
         if (sequentialGates != null)
         {
-          SequentialGates sequentialGates2 = this;
-          SequentialGates sequentialGates3 = sequentialGates;
-          FSharpList<ParallelGates> item = sequentialGates2.item;
-          FSharpList<ParallelGates> item2 = sequentialGates3.item;
-          return item.CompareTo(item2, comp);
+          return item.CompareTo(sequentialGates.item, comp);
         }
         return 1;
       }
@@ -478,11 +458,8 @@ namespace Interpreter
     {
       if (this != null)
       {
-        SequentialGates sequentialGates = this;
-        int num2 = 0;
         // As with ParallelGates, the hash equals the list hash plus -1640531527.
-        num2 = -1640531527 + (sequentialGates.item.GetHashCode(comp) + ((num2 << 6) + (num2 >> 2)));
-        return num2;
+        return -1640531527 + item.GetHashCode(comp);
       }
       return 0;
     }
@@ -500,11 +477,7 @@ namespace Interpreter
         SequentialGates sequentialGates = obj as SequentialGates;
         if (sequentialGates != null)
         {
-          SequentialGates sequentialGates2 = this;
-          SequentialGates sequentialGates3 = sequentialGates;
-          FSharpList<ParallelGates> item = sequentialGates2.item;
-          FSharpList<ParallelGates> item2 = sequentialGates3.item;
-          return item.Equals(item2, comp);
+          return item.Equals(sequentialGates.item, comp);
         }
         return false;
       }
@@ -517,9 +490,7 @@ namespace Interpreter
       {
         if (obj != null)
         {
-          SequentialGates sequentialGates = this;
-          SequentialGates sequentialGates2 = obj;
-          return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(sequentialGates.item, sequentialGates2.item);
+          return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(item, obj.item);
         }
         return false;
       }
