@@ -220,30 +220,24 @@ public abstract class Definition : IEquatable<Definition>, IStructuralEquatable,
 		{
 			return 1;
 		}
-		int num = ((!(this is Funq)) ?  0 : 1);
-		int num2 = ((!(obj is Funq)) ? 0 : 1);
-		if (num == num2)
+		int thisTag = ((!(this is Funq)) ? 0 : 1);
+		int otherTag = ((!(obj is Funq)) ? 0 : 1);
+		if (thisTag == otherTag)
 		{
-			int num3;
+			int result;
 			if (this is Let)
 			{
 				Let let = (Let)this;
 				Let let2 = (Let)obj;
-				IComparer genericComparer = LanguagePrimitives.GenericComparer;
-				Identifier identifier = let.item1;
-				Identifier other = let2.item1;
-				num3 = identifier.CompareTo(other, genericComparer);
-				if (num3 != 0)
+				result = let.item1.CompareTo(let2.item1, LanguagePrimitives.GenericComparer);
+				if (result != 0)
 				{
-					return num3;
+					return result;
 				}
-				IComparer genericComparer2 = LanguagePrimitives.GenericComparer;
-				ParallelStates parallelStates = let.item2;
-				ParallelStates other2 = let2.item2;
-				num3 = parallelStates.CompareTo(other2, genericComparer2);
-				if (num3 != 0)
+				result = let.item2.CompareTo(let2.item2, LanguagePrimitives.GenericComparer);
+				if (result != 0)
 				{
-					return num3;
+					return result;
 				}
 				// Generic comparison accepts None, so a Let without gates needs no null check
 				// here.
@@ -251,21 +245,15 @@ public abstract class Definition : IEquatable<Definition>, IStructuralEquatable,
 			}
 			Funq funq = (Funq)this;
 			Funq funq2 = (Funq)obj;
-			IComparer genericComparer3 = LanguagePrimitives.GenericComparer;
-			Identifier identifier2 = funq.item1;
-			Identifier other3 = funq2.item1;
-			num3 = identifier2.CompareTo(other3, genericComparer3);
-			if (num3 != 0)
+			result = funq.item1.CompareTo(funq2.item1, LanguagePrimitives.GenericComparer);
+			if (result != 0)
 			{
-				return num3;
+				return result;
 			}
-			IComparer genericComparer4 = LanguagePrimitives.GenericComparer;
-			SequentialGates sequentialGates = funq.item2;
-			SequentialGates other4 = funq2.item2;
-			return sequentialGates.CompareTo(other4, genericComparer4);
+			return funq.item2.CompareTo(funq2.item2, LanguagePrimitives.GenericComparer);
 		}
 		// The only results here are 0 - 1 or 1 - 0, so the value is always -1 or 1.
-		return num - num2;
+		return thisTag - otherTag;
 	}
 
 	/// <summary>
@@ -296,45 +284,37 @@ public abstract class Definition : IEquatable<Definition>, IStructuralEquatable,
 		{
 			return 1;
 		}
-		int num = ((!(this is Funq)) ? 0 : 1);
-		int num2 = ((!(definition is Funq)) ? 0 : 1);
-		if (num == num2)
+		int thisTag = ((!(this is Funq)) ? 0 : 1);
+		int otherTag = ((!(definition is Funq)) ? 0 : 1);
+		if (thisTag == otherTag)
 		{
-			int num3;
+			int result;
 			if (this is Let)
 			{
 				Let let = (Let)this;
 				Let let2 = (Let)definition;
-				Identifier identifier = let.item1;
-				Identifier other = let2.item1;
-				num3 = identifier.CompareTo(other, comp);
-				if (num3 != 0)
+				result = let.item1.CompareTo(let2.item1, comp);
+				if (result != 0)
 				{
-					return num3;
+					return result;
 				}
-				ParallelStates parallelStates = let.item2;
-				ParallelStates other2 = let2.item2;
-				num3 = parallelStates.CompareTo(other2, comp);
-				if (num3 != 0)
+				result = let.item2.CompareTo(let2.item2, comp);
+				if (result != 0)
 				{
-					return num3;
+					return result;
 				}
 				return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<SequentialGates>>(comp, let.item3, let2.item3);
 			}
 			Funq funq = (Funq)this;
 			Funq funq2 = (Funq)definition;
-			Identifier identifier2 = funq.item1;
-			Identifier other3 = funq2.item1;
-			num3 = identifier2.CompareTo(other3, comp);
-			if (num3 != 0)
+			result = funq.item1.CompareTo(funq2.item1, comp);
+			if (result != 0)
 			{
-				return num3;
+				return result;
 			}
-			SequentialGates sequentialGates = funq.item2;
-			SequentialGates other4 = funq2.item2;
-			return sequentialGates.CompareTo(other4, comp);
+			return funq.item2.CompareTo(funq2.item2, comp);
 		}
-		return num - num2;
+		return thisTag - otherTag;
 	}
 
 	/// <summary>
@@ -398,9 +378,9 @@ public abstract class Definition : IEquatable<Definition>, IStructuralEquatable,
 			{
 				return false;
 			}
-			int num = ((!(this is Funq)) ? 0 : 1);
-			int num2 = ((!(definition is Funq)) ? 0 : 1);
-			if (num == num2)
+			int thisTag = ((!(this is Funq)) ? 0 : 1);
+			int otherTag = ((!(definition is Funq)) ? 0 : 1);
+			if (thisTag == otherTag)
 			{
 				Let let;
 				Let let2;
@@ -444,9 +424,9 @@ public abstract class Definition : IEquatable<Definition>, IStructuralEquatable,
 		{
 			return false;
 		}
-		int num = ((!(this is Funq)) ? 0 : 1);
-		int num2 = ((!(obj is Funq)) ? 0 : 1);
-		if (num == num2)
+		int thisTag = ((!(this is Funq)) ? 0 : 1);
+		int otherTag = ((!(obj is Funq)) ? 0 : 1);
+		if (thisTag == otherTag)
 		{
 			Let let;
 			Let let2;
@@ -478,10 +458,10 @@ public abstract class Definition : IEquatable<Definition>, IStructuralEquatable,
 
 	public sealed override bool Equals(object obj)
 	{
-		if (!(obj is Definition obj2))
+		if (!(obj is Definition definition))
 		{
 			return false;
 		}
-		return Equals(obj2);
+		return Equals(definition);
 	}
 }
