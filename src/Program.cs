@@ -73,12 +73,7 @@ public sealed class Program : IEquatable<Program>, IStructuralEquatable, ICompar
 		{
 			return 1;
 		}
-		Program program = this;
-		Program other = obj;
-		IComparer genericComparer = LanguagePrimitives.GenericComparer;
-		FSharpList<Definition> fSharpList = program.item;
-		FSharpList<Definition> other2 = other.item;
-		return fSharpList.CompareTo(other2, genericComparer);
+		return item.CompareTo(obj.item, LanguagePrimitives.GenericComparer);
 	}
 
 	/// <summary>
@@ -104,22 +99,15 @@ public sealed class Program : IEquatable<Program>, IStructuralEquatable, ICompar
 		{
 			return 1;
 		}
-		Program program2 = this;
-		Program other = program;
-		FSharpList<Definition> fSharpList = program2.item;
-		FSharpList<Definition> other2 = other.item;
-		return fSharpList.CompareTo(other2, comp);
+		return item.CompareTo(program.item, comp);
 	}
 
 	public int GetHashCode(IEqualityComparer comp)
 	{
 		if (this != null)
 		{
-			int num = 0;
-			Program program = this;
-			// The list hash is mixed once from seed 0. It must stay consistent with Equals.
-			num = -1640531527 + (program.item.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-			return num;
+			// The list hash plus -1640531527. It must stay consistent with Equals.
+			return -1640531527 + item.GetHashCode(comp);
 		}
 		return 0;
 	}
@@ -137,9 +125,7 @@ public sealed class Program : IEquatable<Program>, IStructuralEquatable, ICompar
 			{
 				return false;
 			}
-			Program program2 = this;
-			Program other = program;
-			return program2.item.Equals(other.item, comp);
+			return item.Equals(program.item, comp);
 		}
 		return obj == null;
 	}
@@ -154,19 +140,17 @@ public sealed class Program : IEquatable<Program>, IStructuralEquatable, ICompar
 		{
 			return false;
 		}
-		Program program = this;
-		Program program2 = obj;
 		// Structural equality of the lists, element by element through Definition equality. An
 		// empty list equals only another empty list.
-		return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<Definition>>(program.item, program2.item);
+		return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<Definition>>(item, obj.item);
 	}
 
 	public sealed override bool Equals(object obj)
 	{
-		if (!(obj is Program obj2))
+		if (!(obj is Program program))
 		{
 			return false;
 		}
-		return Equals(obj2);
+		return Equals(program);
 	}
 }
