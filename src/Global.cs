@@ -225,7 +225,7 @@ namespace Interpreter
                 // Tags matched above, so other is also a StateExp and this cast cannot fail.
                 Identifier thisItem = ((StateExp)this).item;
                 Identifier otherItem = ((StateExp)other).item;
-                return thisItem.CompareTo((object)otherItem, comp);
+                return thisItem.CompareTo(otherItem, comp);
             }
             return 0;
         }
@@ -266,7 +266,7 @@ namespace Interpreter
             {
                 Identifier thisItem = ((StateExp)this).item;
                 Identifier otherItem = ((StateExp)other).item;
-                return thisItem.Equals((object)otherItem, comp);
+                return thisItem.Equals(otherItem, comp);
             }
             return true;
         }
